@@ -422,6 +422,8 @@ namespace WinampStub
         [STAThread]
         static void Main(string[] args)
         {
+            // As Windows Forms does for a host with no handler of its own: report and go on.
+            Application.ThreadException += (sender, e) => Console.WriteLine("error: {0}", e.Exception.Message);
             Host host = new Host(args);
             host.ReadCommands(Console.In);
             Application.Run();
