@@ -127,9 +127,7 @@ namespace WinampStub
 
         void PlaylistModified()
         {
-            DOnPlaylistModified onPlaylistModified = Plugin<DOnPlaylistModified>(p => p.OnPlaylistModified);
-            if (onPlaylistModified != null)
-                onPlaylistModified();
+            Plugin<DOnPlaylistModified>(p => p.OnPlaylistModified)?.Invoke();
         }
 
         void EnqueueFile(IntPtr lpFilename)
@@ -236,9 +234,7 @@ namespace WinampStub
         void SetState(int state)
         {
             State = state;
-            DOnWinampSongChange onSongChange = Plugin<DOnWinampSongChange>(p => p.OnWinampSongChange);
-            if (onSongChange != null)
-                onSongChange();
+            Plugin<DOnWinampSongChange>(p => p.OnWinampSongChange)?.Invoke();
         }
 
         public void PlayTrack(int index)
@@ -258,9 +254,7 @@ namespace WinampStub
             Marshal.FreeHGlobal(m_lpPlayingFile);
             m_lpPlayingFile = Marshal.StringToHGlobalUni(file);
             Say("playing {0}: {1}", index, file);
-            DOnPlayingFile onPlayingFile = Plugin<DOnPlayingFile>(p => p.OnPlayingFile);
-            if (onPlayingFile != null)
-                onPlayingFile(file);
+            Plugin<DOnPlayingFile>(p => p.OnPlayingFile)?.Invoke(file);
         }
 
         public void PlayButton()
@@ -299,18 +293,14 @@ namespace WinampStub
                 return;
             m_played.Stop();
             Say("end of track {0}", Position);
-            DOnPlaybackEOF onPlaybackEOF = Plugin<DOnPlaybackEOF>(p => p.OnPlaybackEOF);
-            if (onPlaybackEOF != null)
-                onPlaybackEOF();
+            Plugin<DOnPlaybackEOF>(p => p.OnPlaybackEOF)?.Invoke();
             SetState(0);
             PlayNextPick();
         }
 
         public void Next()
         {
-            DOnWinampButtonNext onButtonNext = Plugin<DOnWinampButtonNext>(p => p.OnWinampButtonNext);
-            if (onButtonNext != null)
-                onButtonNext();
+            Plugin<DOnWinampButtonNext>(p => p.OnWinampButtonNext)?.Invoke();
             PlayNextPick();
         }
 
