@@ -760,6 +760,7 @@ namespace UnplayedPlaylist {
                     string message = string.Format(Resources.MSG_FileNotFound, filename);
                     if (MessageBox.Show(message, Resources.MSGH_FileNotFound, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes) {
                         m_UPManager.RemoveItem(filename);
+                        StatusBarUpdateRowCount();
                     }
                     return;
                 }

@@ -230,6 +230,7 @@ public class JobTests : PluginTest
         OnDialog(prompt => Press(prompt, "Yes"));
         Item("CMS_UP_PLAY").PerformClick();
         Assert.Null(Row(c));
+        Assert.Equal("2 items", Status("TSS_LBL_ROWCOUNT"));
     }
 
     [Fact]
