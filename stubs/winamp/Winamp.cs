@@ -52,6 +52,8 @@ namespace WinampStub
         int m_playingIndex = -1, m_trackLength = -1;
 
         public TextWriter Output = Console.Out;
+        /// <summary>The message loop's context: quit ends the loop without disposing the plug-in's window.</summary>
+        public readonly ApplicationContext Context = new ApplicationContext();
         /// <summary>0 stopped, 1 playing, 3 paused, as IPC_ISPLAYING answers.</summary>
         public int State;
         public int Position;
@@ -372,7 +374,7 @@ namespace WinampStub
                 case "quit":
                     Plugin<DOnPluginQuit>(p => p.OnPluginQuit)();
                     Say("bye");
-                    Application.ExitThread();
+                    Context.ExitThread();
                     break;
                 default:
                     Say("unknown command: {0}", words[0]);
@@ -416,7 +418,7 @@ namespace WinampStub
             Application.ThreadException += (sender, e) => Console.WriteLine("error: {0}", e.Exception.Message);
             Host host = new Host(args);
             host.ReadCommands(Console.In);
-            Application.Run();
+            Application.Run(host.Context);
         }
     }
 }
