@@ -236,6 +236,10 @@ namespace UnplayedPlaylist
                 return;
             }
 
+            // Until then, pauses and resumes belong to the song that was never recorded as started.
+            if (!CanWork)
+                return;
+
             // Regular handling
             if (wapbState != m_OldPlaybackState)
             {

@@ -155,5 +155,15 @@ public class RulesTests : PluginTest
         Thread.Sleep(50);
         Host.Run("stop");
         Assert.Equal(1, PlayCount(a));
+
+        // Disabled and enabled again while playing: a pause and a resume before the track ends
+        // belong to the play that was never recorded, and so does its end.
+        Host.Run("play 0");
+        Host.Run("enable");
+        Host.Run("enable");
+        Host.Run("pause");
+        Host.Run("play");
+        Host.Run("eof");
+        Assert.Equal(1, PlayCount(a));
     }
 }
