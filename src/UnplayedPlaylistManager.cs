@@ -324,16 +324,19 @@ namespace UnplayedPlaylist
         /// </summary>
         public void LoadUnplayedPlaylist(string filename)
         {
+            // Load XML file (before clearing, so a file that is not XML leaves the current list)
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.Load(filename);
+
             // Clear current information since we override it with load contents
             if ((m_dtUPList.Rows.Count > 0) || (m_lookupTable.Count > 0))
                 this.Clear();
 
-            // Load XML file
-            XmlDocument xmlDoc = new XmlDocument();
             // Every child of the root must have FilePath, Title, PlayCount and LastPlayed
             // elements. A missing element throws a NullReferenceException, and a bad number or
-            // date throws a format error, which leaves the table partly filled.
-            xmlDoc.Load(filename);
+            // date throws a format error, which leaves the table partly filled and with no path,
+            // so that the rows read so far are not saved over the previous file.
+            m_lastFilepath = null;
 
             // Get items
             XmlNodeList xnList = xmlDoc.DocumentElement.SelectNodes("*");

@@ -75,6 +75,18 @@ public class JobTests : PluginTest
         Assert.Equal(1, Grid.RowCount);
         Assert.NotNull(Row(a));
         Assert.Equal(list, UserSettings.RecentFiles[0]);
+
+        // A list file that fails to load leaves no path to save its part-read rows over.
+        string bad = Path.Combine(Dir, "bad.upl"), saved = File.ReadAllText(list);
+        File.WriteAllText(bad, "<Items><Item><FilePath>" + a + "</FilePath></Item></Items>");
+        OnDialog(prompt => {
+            OnDialog(d => ChooseFile(d, bad, "Open"));
+            Press(prompt, "No");
+        });
+        Assert.Throws<NullReferenceException>(() => Item("MI_FILE_OPEN").PerformClick());
+        OnDialog(d => Press(d, "Cancel"));
+        Item("MI_FILE_SAVE").PerformClick();
+        Assert.Equal(saved, File.ReadAllText(list));
     }
 
     [Fact]
