@@ -194,7 +194,7 @@ namespace UnplayedPlaylist
 
         /// <summary>
         /// Host shutdown. If a song is still playing or paused, it is reported as a non-EOF stop so
-        /// that its play is recorded before settings are saved.
+        /// that its play is recorded before settings and the list are saved.
         /// </summary>
         private static void OnPluginQuit()
         {
@@ -203,6 +203,9 @@ namespace UnplayedPlaylist
 
             // Save settings to .ini file
             UserSettings.SaveSettings();
+
+            // Save the list's unsaved changes, the play just recorded included
+            m_formUPList.OnPluginQuit();
 
             // Handles are freed here, and the native pointer struct is zeroed right below so that
             // no callback can reach a freed delegate afterwards.

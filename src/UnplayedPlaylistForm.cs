@@ -423,9 +423,16 @@ namespace UnplayedPlaylist {
         }
 
         /// <summary>
-        /// Unsaved changes are written out when the form is finalized.
+        /// Unsaved changes are written out when the plugin quits, and any left when the form is
+        /// finalized.
         /// </summary>
         ~UnplayedPlaylistForm() {
+            if (m_UPManager.HasChanges) {
+                m_UPManager.SaveUnplayedPlaylist();
+            }
+        }
+
+        internal void OnPluginQuit() {
             if (m_UPManager.HasChanges) {
                 m_UPManager.SaveUnplayedPlaylist();
             }

@@ -400,10 +400,10 @@ public class JobTests : PluginTest
     }
 
     [Fact]
-    public void QuittingCountsTheTrackStillPlayingAndSavesTheSettings()
+    public void QuittingCountsTheTrackStillPlayingAndSavesTheListAndTheSettings()
     {
         string a = Wav("a", 1);
-        RecentList(new[] { a });
+        string list = RecentList(new[] { a });
         Start(a);
         UserSettings.PC_OnAnyStop = true;
         UserSettings.PC_PlayedLengthPercent = 5;
@@ -414,6 +414,7 @@ public class JobTests : PluginTest
         Host.Run("quit");
 
         Assert.Equal(1, item["PlayCount"]);
+        Assert.Contains("<PlayCount>1</PlayCount>", File.ReadAllText(list));
         XmlDocument settings = new XmlDocument();
         settings.Load(SettingsFile);
         Assert.Equal("true", settings.SelectSingleNode("Settings/Options/PlayCounter/OnAnyStop").InnerText);
