@@ -294,10 +294,9 @@ namespace UnplayedPlaylist
 
                 // Add the LastPlayed element (optional)
                 data = dRowView.Row[m_colLastPlayed];
-                // The date is written with the current culture's format, and loading parses it
-                // with Convert.ToDateTime under the current culture. A file can fail to load on a
-                // machine with a different date format.
-                xnItem.AppendChild(xmlDoc.CreateElement("LastPlayed")).InnerText = (data == System.DBNull.Value) ? "" : Convert.ToString(data);
+                // The date is written in the sortable ISO 8601 format, which Convert.ToDateTime
+                // reads under any culture.
+                xnItem.AppendChild(xmlDoc.CreateElement("LastPlayed")).InnerText = (data == System.DBNull.Value) ? "" : ((DateTime)data).ToString("s");
 
                 // Must specify tag to prevent from being added as a sibling of 'Items'
                 xmlDoc.DocumentElement.AppendChild(xnItem);
