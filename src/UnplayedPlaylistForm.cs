@@ -20,7 +20,7 @@ namespace UnplayedPlaylist {
         private TrackHandlingAction m_handlingAction;
         private bool m_ignoreNextStopEvent;
         private OptionsForm m_optionsForm;
-        private int m_nMinutesLeft;
+        private int m_nMinutesPassed;
         private bool m_verifyLists;
         private AboutBox m_aboutBox;
         private ToolStripMenuItem[] m_tsmiRecentFiles;
@@ -884,12 +884,12 @@ namespace UnplayedPlaylist {
         /// saved and the counter restarts, even when there was nothing to save.
         /// </summary>
         private void TIMER_PER_MINUTE_Tick(object sender, EventArgs e) {
-            m_nMinutesLeft++;
-            if (UserSettings.AutoSave && m_nMinutesLeft >= UserSettings.AutoSaveMinutes) {
+            m_nMinutesPassed++;
+            if (UserSettings.AutoSave && m_nMinutesPassed >= UserSettings.AutoSaveMinutes) {
                 if (m_UPManager.HasChanges) {
                     m_UPManager.SaveUnplayedPlaylist();
                 }
-                m_nMinutesLeft = 0;
+                m_nMinutesPassed = 0;
             }
         }
 
