@@ -97,7 +97,7 @@ namespace UnplayedPlaylist {
             // current 2, visits 3, 4, 0, 1 and stops at 2; current 4, visits 0 to 3 and stops at
             // 4.
             for (int i = (nCurIdx != nPlaylistCount - 1) ? nCurIdx : -1; ++i < nPlaylistCount && i != nCurIdx; ) {
-                if ((!IsFileInUPList(wapl[i]))) {
+                if (!IsFileInUPList(wapl[i])) {
                     // Since this Winamp playlist item is not in the Unplayed list .. play it
                     return i;
                 }
@@ -197,8 +197,7 @@ namespace UnplayedPlaylist {
                 // with a threshold of 50 a play of exactly 50 percent is not counted.
                 if ((m_lastPlaybackFile.IsEofStop && UserSettings.PC_OnEOF) ||
                     (UserSettings.PC_OnAnyStop && m_lastPlaybackFile.TotalPlayPercent > UserSettings.PC_PlayedLengthPercent)) {
-                    object playCount = dataRow[m_UPManager.m_colPlayCount];
-                    dataRow[m_UPManager.m_colPlayCount] = ((int)playCount) + 1;
+                    dataRow[m_UPManager.m_colPlayCount] = (int)dataRow[m_UPManager.m_colPlayCount] + 1;
 
                     // If user set an option (and hasn't disabled it yet) to notify them whenever play counts are at least N
                     if (UserSettings.PlayCountNotification) {
@@ -261,8 +260,7 @@ namespace UnplayedPlaylist {
         }
 
         private bool IsFileInUPList(string filename) {
-            DataRow row = m_UPManager.FindByFilePath(filename);
-            return !(row == null);
+            return m_UPManager.FindByFilePath(filename) != null;
         }
 
         /// <summary>
