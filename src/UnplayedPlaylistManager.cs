@@ -360,7 +360,7 @@ namespace UnplayedPlaylist
                     m_dtUPList.Rows.Add(dRow);
 
                     // Save item for faster look up (contract: don't check for validity of filepath)
-                    m_lookupTable.Add(dRow, new LookupItem((string)dRow[m_colFilePath], false));
+                    m_lookupTable.Add(dRow, new LookupItem(fpath, false));
                 }
             }
 
@@ -375,8 +375,8 @@ namespace UnplayedPlaylist
             if ((alMissingFiles.Count > 0) && (MessageBox.Show(Resources.MSG_MissingFiles,
                 Resources.MSGH_MissingFiles, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes))
             {
-                foreach (object obj in alMissingFiles)
-                    this.RemoveItem((string)obj);
+                foreach (string missingFile in alMissingFiles)
+                    this.RemoveItem(missingFile);
             }
 
             // Verify the state of UP list against the current playlist
@@ -575,7 +575,6 @@ namespace UnplayedPlaylist
             // Get the file path entries out of Winamp's playlist
             string[] files = winampReference.GetPlaylistFiles();
 
-            // STAGE 1:
             // Get a list of items present in the playlist ( for exclusion )
 
             foreach (DataGridViewRow dgvRow in dgvRows)
