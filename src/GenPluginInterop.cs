@@ -84,7 +84,7 @@ namespace UnplayedPlaylist
         {
             try
             {
-                // Load settings from .ini settings file
+                // Load settings from the Settings.xml file
                 UserSettings.LoadSettings();
 
                 // Fill in the GEN_PLUGIN_PTRS struct
@@ -201,7 +201,7 @@ namespace UnplayedPlaylist
             if (CanWork && m_OldPlaybackState != WAPBState.Stopped)
                 m_formUPList.OnWinampNonEofStop(m_LastPlayedSong);
 
-            // Save settings to .ini file
+            // Save settings to the Settings.xml file
             UserSettings.SaveSettings();
 
             // Save the list's unsaved changes, the play just recorded included
